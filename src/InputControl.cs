@@ -732,8 +732,9 @@ public partial class InputControl : MonoBehaviour
                 {
                     return;
                 }
-                // The path is asked for from the current tile to the previous one, so path[0] is
-                // the current tile. It is null when no route exists.
+                // The path is asked for from the current tile to the previous one, and lists its
+                // nodes from the destination back, so path[0] is the previous tile. It holds a
+                // single null when no route exists.
                 path = gameMap.getPathAsArray(tile1.x, tile1.y, tile0.x, tile0.y);
                 if (path != null)
                 { 

@@ -2037,6 +2037,7 @@ public class Wire : MonoBehaviour
         TRight,
         TUp,
         TDown,
-        Cross
+        Cross,
+        HalfVerBottom = HalfVerBot
     }
 }

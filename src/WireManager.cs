@@ -1852,7 +1852,7 @@ public class WireManager : MonoBehaviour
 		}
 	}
 	
-	public void removeAllConnectedWires(Wire wire, bool first) {
+	public void removeAllConnectedWires(Wire wire, bool first = true) {
 		if (wire != null) {
 			// Stops the recursive sweep at a wire that still has links and sits on an object, so a
 			// cut spreading outward halts at hubs, sheep and other nodes instead of erasing wires
