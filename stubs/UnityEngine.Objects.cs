@@ -51,7 +51,7 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal List<Component> components = new List<Component>();
 		[NonSerialized] internal bool prefab, awake;
-		internal bool activeSelf = true;
+		public bool activeSelf { get; internal set; } = true;
 		public string tag = "Untagged";
 		public override string name { get; set; }
 
