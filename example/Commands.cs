@@ -26,7 +26,7 @@ public static class Commands
 				for (int i = 2; i + 1 < rest.Length; i += 2) Run("move " + rest[i] + " " + rest[i + 1]);
 				Run("release");
 				break;
-			case "click": Click(rest[0]); Player.Frame(); break;
+			case "click": Click(string.Join(" ", rest)); Player.Frame(); break;
 			case "wait": Player.Run(float.Parse(rest[0], CultureInfo.InvariantCulture)); break;
 			case "scene": Player.LoadScene(rest[0]); Player.Frame(); break;
 			case "show": Player.Print(Screen()); break;
@@ -34,16 +34,22 @@ public static class Commands
 		}
 	}
 
+	/// <summary>The active object of that name, else the one that takes the pointer under a label that starts with it.</summary>
 	static GameObject Find(string name)
 	{
-		return Player.SceneObjects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+		GameObject[] live = Player.SceneObjects.Where(g => g.activeInHierarchy).ToArray();
+		GameObject found = live.FirstOrDefault(g => g.name == name);
+		for (GameObject g = live.FirstOrDefault(l => l.GetComponent<UILabel>() != null && l.GetComponent<UILabel>().text.StartsWith(name)); found == null && g != null;
+			g = g.transform.parent == null ? null : g.transform.parent.gameObject)
+			if (g.GetComponent<Collider>() != null) found = g;
+		return found;
 	}
 
 	/// <summary>A board cell "X Y" (counted from the bottom left) or a named object's position.</summary>
 	static Vector3 Point(string[] args)
 	{
-		if (args.Length == 2) return new Vector3(float.Parse(args[0]) * Scenes.Cell, float.Parse(args[1]) * Scenes.Cell, 0);
-		GameObject go = Find(args[0]);
+		if (args.Length == 2 && args.All(a => a.All(char.IsDigit))) return new Vector3(float.Parse(args[0]) * Scenes.Cell, float.Parse(args[1]) * Scenes.Cell, 0);
+		GameObject go = Find(string.Join(" ", args));
 		if (go == null) { Player.Print("no object named " + args[0]); return new Vector3(-1000, -1000, 0); }
 		return go.transform.position;
 	}
@@ -67,9 +73,9 @@ public static class Commands
 			UILabel label = g.GetComponent<UILabel>();
 			UISprite sprite = g.GetComponent<UISprite>();
 			TextMesh mesh = g.GetComponent<TextMesh>();
-			if (label != null && label.enabled) screen.AppendLine(label.text);
-			if (sprite != null && sprite.enabled) screen.AppendLine("[" + sprite.spriteName + "]");
-			if (mesh != null) screen.AppendLine(mesh.text);
+			if (label != null && label.enabled && label.color.a > 0 && label.text != "") screen.AppendLine(label.text);
+			if (sprite != null && sprite.enabled && sprite.color.a > 0) screen.AppendLine("[" + sprite.spriteName + "]");
+			if (mesh != null && mesh.text != "") screen.AppendLine(mesh.text);
 		}
 		return screen.ToString().TrimEnd('\n');
 	}

@@ -203,7 +203,4 @@ public static partial class Scenes
 	}
 
 	static void GamePanels(InputControl input, LevelManager level) { }
-	static void Menu() { Camera(); }
-	static void APILevels() { Camera(); }
-	static void Load() { Camera(); }
 }

@@ -50,6 +50,7 @@ public class LoadLevelsEvent : MonoBehaviour {
 		}
 		else{
 			parameters = hs_get.text;
+			_JsonMsg = hs_get.text;
 		}
 
 		OnLevelsLoadedCallBack();

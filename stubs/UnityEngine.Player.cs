@@ -213,6 +213,7 @@ namespace UnityEngine
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b == null || c.destroyed) return false;
 			MethodInfo m = Find(c.GetType(), name, value != null) ?? Find(c.GetType(), name, value == null);
+			if (m != null && value != null && m.GetParameters().Length == 1 && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value)) return false;
 			if (m == null) return false;
 			object[] args = m.GetParameters().Length == 0 ? new object[0] : new object[] { value };
 			try

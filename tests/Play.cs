@@ -13,16 +13,18 @@ static class Play
 {
 	static StandInServer server;
 
-	/// <summary>A fresh engine, fresh game statics and fresh saved data, then the example's start.</summary>
-	public static void Start(bool online = true, Action beforeStart = null)
+	/// <summary>A fresh engine, fresh game statics, a fresh server and fresh saved data (unless sameData), then the example's start.</summary>
+	public static void Start(bool online = true, Action beforeStart = null, bool sameData = false)
 	{
 		Player.Reset();
 		ConnectedSheepCounter.count = 0;
 		LevelManager.id = 0;
 		LevelManager.levelJSON = LoadLevelsEvent._JsonMsg = LoadLevelsEvent._levelJSONLocation = LoadLevelsEvent.continentID = "";
 		typeof(SheepOffline).GetField("alive", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
-		if (online) { server = server ?? new StandInServer(); server.UseAsProxy(); }
+		if (!sameData) Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		server?.Dispose();
+		server = null;
+		if (online) { server = new StandInServer(); server.UseAsProxy(); }
 		else StandInServer.Offline();
 		Player.Out = new StringWriter();
 		beforeStart?.Invoke();
