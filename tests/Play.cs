@@ -13,8 +13,8 @@ static class Play
 {
 	static StandInServer server;
 
-	/// <summary>A fresh engine, fresh game statics, a fresh server and fresh saved data (unless sameData), then the example's start.</summary>
-	public static void Start(bool online = true, Action beforeStart = null, bool sameData = false)
+	/// <summary>A fresh engine, fresh game statics, a fresh server and fresh saved data (unless sameData), then the example's start; returns what the start printed.</summary>
+	public static string Start(bool online = true, Action beforeStart = null, bool sameData = false)
 	{
 		Player.Reset();
 		ConnectedSheepCounter.count = 0;
@@ -29,6 +29,7 @@ static class Play
 		Player.Out = new StringWriter();
 		beforeStart?.Invoke();
 		Scenes.Start();
+		return Player.Out.ToString();
 	}
 
 	/// <summary>Runs the commands and returns what they printed.</summary>
