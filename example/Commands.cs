@@ -66,10 +66,14 @@ public static class Commands
 	public static string Screen()
 	{
 		StringBuilder screen = new StringBuilder();
+		// Widgets print in scene order while on screen; a tweened panel also prints where it is.
 		LevelManager level = Player.SceneObjects.Select(g => g.GetComponent<LevelManager>()).FirstOrDefault(l => l != null);
 		if (level != null) Board(level, screen);
 		foreach (GameObject g in Player.SceneObjects.Where(g => g.activeInHierarchy))
 		{
+			TweenPosition tween = g.GetComponent<TweenPosition>();
+			if (tween != null) screen.AppendLine(g.name + " at " + Math.Round(g.transform.localPosition.y));
+			if (Math.Abs(g.transform.position.y) > Scenes.ScreenHalfHeight) continue;
 			UILabel label = g.GetComponent<UILabel>();
 			UISprite sprite = g.GetComponent<UISprite>();
 			TextMesh mesh = g.GetComponent<TextMesh>();

@@ -7,6 +7,8 @@ public static partial class Scenes
 {
 	/// <summary>One board cell in world units (LevelManager.squareSize).</summary>
 	public const float Cell = 5.12f;
+	/// <summary>Widgets further than this above or below the camera are off screen.</summary>
+	public const float ScreenHalfHeight = 600;
 
 	public static void Start()
 	{
@@ -202,5 +204,4 @@ public static partial class Scenes
 		return item;
 	}
 
-	static void GamePanels(InputControl input, LevelManager level) { }
 }
