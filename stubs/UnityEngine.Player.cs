@@ -119,7 +119,7 @@ namespace UnityEngine
 				pendingScene = null;
 				LoadScene(name);
 			}
-			Time.time += FrameTime;
+			Time.time = (float)(frame * (double)FrameTime);
 		}
 
 		static List<MonoBehaviour> Live()

@@ -13,8 +13,8 @@ static class Play
 {
 	static StandInServer server;
 
-	/// <summary>A fresh engine, fresh game statics, a fresh server and fresh saved data (unless sameData), then the example's start; returns what the start printed.</summary>
-	public static string Start(bool online = true, Action beforeStart = null, bool sameData = false)
+	/// <summary>A fresh engine, fresh game statics, a fresh server and fresh saved data (unless sameData).</summary>
+	static void Fresh(bool online, bool sameData)
 	{
 		Player.Reset();
 		ConnectedSheepCounter.count = 0;
@@ -27,8 +27,24 @@ static class Play
 		if (online) { server = new StandInServer(); server.UseAsProxy(); }
 		else StandInServer.Offline();
 		Player.Out = new StringWriter();
+	}
+
+	/// <summary>The example's start after a fresh one; returns what the start printed.</summary>
+	public static string Start(bool online = true, Action beforeStart = null, bool sameData = false)
+	{
+		Fresh(online, sameData);
 		beforeStart?.Invoke();
 		Scenes.Start();
+		return Player.Out.ToString();
+	}
+
+	/// <summary>A fresh start on a scene of the test's own, for the parts that no example scene holds.</summary>
+	public static string Scene(Action build)
+	{
+		Fresh(true, false);
+		Player.RegisterScene("Parts", build);
+		Player.LoadScene("Parts");
+		Player.Frame();
 		return Player.Out.ToString();
 	}
 
