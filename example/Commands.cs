@@ -48,7 +48,8 @@ public static class Commands
 	/// <summary>A board cell "X Y" (counted from the bottom left) or a named object's position.</summary>
 	static Vector3 Point(string[] args)
 	{
-		if (args.Length == 2 && args.All(a => a.All(char.IsDigit))) return new Vector3(float.Parse(args[0]) * Scenes.Cell, float.Parse(args[1]) * Scenes.Cell, 0);
+		int x, y;
+		if (args.Length == 2 && int.TryParse(args[0], out x) && int.TryParse(args[1], out y)) return new Vector3(x * Scenes.Cell, y * Scenes.Cell, 0);
 		GameObject go = Find(string.Join(" ", args));
 		if (go == null) { Player.Print("no object named " + args[0]); return new Vector3(-1000, -1000, 0); }
 		return go.transform.position;

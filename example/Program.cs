@@ -14,7 +14,14 @@ public static class Program
 		else { server = new StandInServer(); server.UseAsProxy(); }
 		Scenes.Start();
 		string line;
-		while ((line = Console.ReadLine()) != null) Commands.Run(line);
+		while ((line = Console.ReadLine()) != null)
+		{
+			try { Commands.Run(line); }
+			catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is System.Collections.Generic.KeyNotFoundException)
+			{
+				Player.Print("bad command: " + line);
+			}
+		}
 		PlayerPrefs.Save();
 		if (server != null) server.Dispose();
 	}
