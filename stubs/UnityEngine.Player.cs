@@ -94,7 +94,7 @@ namespace UnityEngine
 			tick++;
 			foreach (MonoBehaviour b in Live())
 				if (!b.started) { b.started = true; Send(b, "Start", null); }
-			if (Input.GetMouseButtonDown(0))
+			if (Input.GetMouseButtonDown(0) && Camera.main != null)
 			{
 				RaycastHit hit;
 				mouseTarget = Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit, 1000) ? hit.collider.gameObject : null;
