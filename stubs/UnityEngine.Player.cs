@@ -185,17 +185,14 @@ namespace UnityEngine
 				if (!g.activeInHierarchy || !g.inScene) continue;
 				bool first = !g.awake;
 				g.awake = true;
-				foreach (Component c in g.components.ToList())
-				{
-					if (first) Send(c, "Awake", null);
-					if (c is Behaviour && ((Behaviour)c).enabled) Send(c, "OnEnable", null);
-				}
+				foreach (Component c in g.components.ToList()) Awaken(c, first);
 			}
 		}
 
-		internal static void Awaken(Component c)
+		/// <summary>Awake (the first time only), then OnEnable if the behaviour is enabled.</summary>
+		internal static void Awaken(Component c, bool first = true)
 		{
-			Send(c, "Awake", null);
+			if (first) Send(c, "Awake", null);
 			if (c is Behaviour && ((Behaviour)c).enabled) Send(c, "OnEnable", null);
 		}
 
