@@ -26,8 +26,7 @@ public static partial class Scenes
 
 	static void GamePanels(InputControl input, LevelManager level)
 	{
-		GameObject count = Button("count", 6 * Cell, -2 * Cell, null);
-		count.transform.localPosition = new Vector3(6 * Cell, -2 * Cell, -1);
+		GameObject count = Obj("count", null, 6 * Cell, -2 * Cell, -1);
 		Box(count, Cell);
 		Feedback(count, "button");
 		CountButton countButton = count.AddComponent<CountButton>();
@@ -57,8 +56,7 @@ public static partial class Scenes
 		help.enableGameToggle = Obj("resumeGame").AddComponent<ToggleGamePlay>();
 		help.enableGameToggle.isGameActive = true;
 
-		GameObject win = Button("winPanel", 0, 1200, null);
-		win.transform.localPosition = new Vector3(0, 1200, -3);
+		GameObject win = Obj("winPanel", null, 0, 1200, -3);
 		Box(win, 60);
 		Label(Obj("winTitle", win.transform), "Well done!");
 		WinButton winButton = win.AddComponent<WinButton>();
@@ -73,8 +71,7 @@ public static partial class Scenes
 		countButton.targets = new[] { win };
 		countButton.message = new[] { "OnMouseDown" };
 
-		GameObject menu = Button("menu", 8 * Cell, -2 * Cell, null);
-		menu.transform.localPosition = new Vector3(8 * Cell, -2 * Cell, -1);
+		GameObject menu = Obj("menu", null, 8 * Cell, -2 * Cell, -1);
 		Box(menu, Cell);
 		Label(menu, "Menu");
 		MenuButton menuButton = menu.AddComponent<MenuButton>();
