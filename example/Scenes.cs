@@ -131,8 +131,6 @@ public static partial class Scenes
 		sheep.sheepFur = Sprite("fur", go.transform);
 		sheep.sheepInactive = new[] { Sprite(off, go.transform), Sprite(off, go.transform, false) };
 		sheep.sheepActive = new[] { Sprite(on, go.transform, false), Sprite(on, go.transform, false) };
-		sheep.sheepInactive[1].name = off + " ears";
-		sheep.sheepActive[1].name = on + " blink";
 		sheep.activeSheepColor = new Color(1, 1, 1);
 		sheep.inactiveSheepColor = new Color(0.6f, 0.6f, 0.6f);
 		sheep.minAnimRandInactive = 1;

@@ -1,15 +1,17 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class FeelTests
 {
-	static bool Seen(string sprite, float seconds)
+	/// <summary>Runs frames until some sheep shows that pose's sprite.</summary>
+	static bool Seen(Func<Sheep, Uni2DSprite> pose, float seconds)
 	{
 		for (int i = 0; i < seconds / Player.FrameTime; i++)
 		{
 			Player.Frame();
-			if (Player.SceneObjects.Any(g => g.name == sprite && g.activeInHierarchy)) return true;
+			if (Player.SceneObjects.Select(g => g.GetComponent<Sheep>()).Any(s => s != null && pose(s).gameObject.activeInHierarchy)) return true;
 		}
 		return false;
 	}
@@ -19,8 +21,11 @@ public class FeelTests
 	{
 		Play.Start();
 		Play.Run("scene Game", "drag 0 1 1 1 2 1 3 1 4 1 5 1 5 0");
-		Assert.True(Seen("S blink", 4));
-		Assert.True(Seen("s ears", 4));
+		string board = "......\n.s.#.s\n...#..\nI━━━━┓\n.....S";
+		Assert.True(Seen(s => s.sheepActive[1], 4));
+		Assert.Equal(board, Play.Board());
+		Assert.True(Seen(s => s.sheepInactive[1], 4));
+		Assert.Equal(board, Play.Board());
 	}
 
 	[Fact]
