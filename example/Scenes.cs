@@ -149,7 +149,6 @@ public static partial class Scenes
 	{
 		GameObject go = Obj(antiVirus ? "antivirus hub" : "hub");
 		Hub hub = go.AddComponent<Hub>();
-		hub.antiVirus = antiVirus;
 		string c = antiVirus ? "a" : "h";
 		hub.hubs = new[] { Sprite(c, go.transform).gameObject, Sprite(c.ToUpper(), go.transform, false).gameObject };
 		go.AddComponent<LongDraggableGUIElement>();

@@ -45,21 +45,23 @@ public class ImageCache : MonoBehaviour {
         if(request.error != null) {
             Debug.LogWarning("Failed to download thumb: " + url);
         } else {
-            Texture2D vt = new Texture2D(4, 4);
-            vt = request.textureNonReadable;
-            thumbs.Add(name, vt);
+            Texture2D vt = request.textureNonReadable;
+            thumbs[name] = vt;
             
             // Save locally only if that wasn't the url used to load it
-            if (!cached)
-                SaveThumb(name, request.texture.EncodeToPNG());
+            if (!cached) {
+                Texture2D readable = request.texture;
+                SaveThumb(name, readable.EncodeToPNG());
+                Destroy(readable);
+            }
 
             thumb.val = vt;
         }
+        request.Dispose();
     }
     
     /// <summary>
-    /// Replaces the saved file and destroys the old texture; the new texture is not put back in the
-    /// dictionary.
+    /// Replaces the saved file, destroys the old texture and keeps the new one in the dictionary.
     /// </summary>
     public void UpdateImage(string name, byte[] imageBytes){
         SaveThumb(name, imageBytes);
@@ -70,6 +72,7 @@ public class ImageCache : MonoBehaviour {
 
         thumb = new Texture2D(4, 4);
         thumb.LoadImage(imageBytes);
+        thumbs[name] = thumb;
     }
     
     private static void SaveThumb(string name, byte[] imageBytes){

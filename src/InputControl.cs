@@ -817,6 +817,10 @@ public partial class InputControl : MonoBehaviour
                         {
                             snapObj = null;
                         }
+                        if (snapObj != null)
+                        {
+                            resolveWirePlacement(new Vector2(path[i].getX(), path[i].getY()), outPos);
+                        }
                     }
 
                 }

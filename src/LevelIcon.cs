@@ -95,7 +95,7 @@ public class LevelIcon : MonoBehaviour
 		}
 		button.tweenTarget = lockedLevel.gameObject;
 
-		lockedLevel.color=new Color(lockedLevel.color.r,lockedLevel.color.g,nextLevel.color.b,1);
+		lockedLevel.color=new Color(lockedLevel.color.r,lockedLevel.color.g,lockedLevel.color.b,1);
 		nextLevel.color=new Color(nextLevel.color.r,nextLevel.color.g, nextLevel.color.b,0);
 		sheep.color=new Color(sheep.color.r,sheep.color.g,sheep.color.b,0);
 

@@ -330,6 +330,7 @@ public class LevelManager : MonoBehaviour {
 
 			Hub hub = itemGoj.GetComponent<Hub>();
 			hub.init();
+			hub.antiVirus = virus;
 			gameObjectManager.addObject(new Vector2(x,y),hub);
 			gameMap.addObjectAt(x,y,TileControl.Type.Hub);
 			gameMap.done();
@@ -358,6 +359,7 @@ public class LevelManager : MonoBehaviour {
 				itemGoj = Instantiate(tiles[6],pos, Quaternion.identity) as GameObject;
 			}
 			Sheep sheep = itemGoj.GetComponent<Sheep>();
+			sheep.virus = virus;
 			sheep.init();
 			gameObjectManager.addObject(new Vector2(x,y),sheep);
 			gameMap.addObjectAt(x,y,TileControl.Type.Sheep);

@@ -44,12 +44,9 @@ public class LevelTableCreator : MonoBehaviour {
 		
 		for (int i = 0; i < _levelsInfo.Count; i++){
 			
-			if(i == maxLevelsInPage){
+			if(levelCountInPage == maxLevelsInPage){
 				
 				levelCountInPage = 0;				
-				// Turns the page limit into the index of the next page break. With 20 it becomes
-				// 40, then 80, so later pages double in size.
-				maxLevelsInPage += maxLevelsInPage;
 				
 				tTemp.SendMessage("InvokeReposition");
 				
@@ -83,8 +80,7 @@ public class LevelTableCreator : MonoBehaviour {
 		rootMeniu.Reposition();
 		rootMeniu.gameObject.SendMessage("Recenter");
 		
-		// With an empty level list this divides by zero.
-		percent = ccount/(_levelsInfo.Count*3f);
+		percent = _levelsInfo.Count > 0 ? ccount/(_levelsInfo.Count*3f) : 0;
 		
 		conPrc.percent = percent;
 	}

@@ -66,8 +66,7 @@ public class MouseArray : MonoBehaviour {
 					lastPos1=trans;
 					lastId = t.id;
 					t.selected=true;
-					// Only the first tile of the whole component lifetime is flagged as start,
-					// since isFirst is never reset on release.
+					// The first tile of each drag is flagged as start; release resets isFirst.
 					if(!isFirst){
 						kelias.Add(new Line(t.x, t.y, kelioID, t.transform, false, false));
 					}
@@ -85,13 +84,14 @@ public class MouseArray : MonoBehaviour {
 			lastPos1=t1;
 			lastPos2=t2;
 			lastPos3=t2;
-			// Uses the last raycast hit, so releasing before any tile was hit throws on a null
-			// trans.
-			trans.gameObject.GetComponent<TileControl>().end=true;
-			// Replaces the last entry with an identical one flagged as end; an empty list here
-			// would throw.
-			kelias.RemoveAt(kelias.Count-1);
-			kelias.Insert(kelias.Count,new Line(t.x, t.y, kelioID, t.transform, false, true));
+			isFirst=true;
+			// Marks the last tile this drag entered as its end, replacing its entry with an
+			// identical one flagged as end; a drag that entered no tile has nothing to mark.
+			if(kelias.Count > 0){
+				trans.gameObject.GetComponent<TileControl>().end=true;
+				kelias.RemoveAt(kelias.Count-1);
+				kelias.Insert(kelias.Count,new Line(t.x, t.y, kelioID, t.transform, false, true));
+			}
 			foreach(Line tr in kelias){
 				print ("ID: "+tr.id+"  "+tr.x+" "+tr.y+" is First: "+tr.start+" is End :"+tr.end);
 			}

@@ -32,6 +32,7 @@ public class MouseList : MonoBehaviour {
 	void Update () {
 		if (Input.GetMouseButtonDown (0)) {
 			tiles = new List<Line>();
+			trans = null;
 		}
 		if (Input.GetMouseButton (0)) {
 			holding = true;
@@ -128,8 +129,7 @@ public class MouseList : MonoBehaviour {
 			
 		}
 
-		// Resets the whole drag state, and marks the last hit tile as an end; trans must already
-		// be set by a hit.
+		// Resets the whole drag state, and marks the last tile this press hit as an end.
 		if(Input.GetMouseButtonUp(0)){
 			holding=false;
 			canDraw2 = false;
@@ -138,7 +138,9 @@ public class MouseList : MonoBehaviour {
 			lastPos2=t2;
 			lastPos3=t2;
 			oneTime=true;
-			trans.gameObject.GetComponent<TileControl>().end=true;
+			if(trans != null){
+				trans.gameObject.GetComponent<TileControl>().end=true;
+			}
 
 		}
 		

@@ -33,8 +33,11 @@ public class ObjectPool : MonoBehaviour {
 			}
 		}
 
-		// Extra objects are not parented to attachTo, unlike the initial ones.
 		GameObject ob = (GameObject)Instantiate(poolObject);
+		if(attachTo){
+			ob.transform.parent = attachTo;
+			ob.transform.localPosition = Vector3.zero;
+		}
 		ob.SetActive(false);
 		poolList.Add(ob);
 		return ob;

@@ -121,7 +121,7 @@ public class SheepOffline : MonoBehaviour {
 
 			StartCoroutine(SendScore(sheep,mid,uid));
 		}
-		while(!ready){
+		while(!ready && !error){
 			yield return null;
 		}
 		PlayerPrefs.Save();

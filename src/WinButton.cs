@@ -13,6 +13,13 @@ public class WinButton : MonoBehaviour {
 	public TweenPosition winTut;
 	public float defaultDurationLoop = 9f;
 	public float endPos = -1200f;
+	private Vector3 startFrom;
+	private Vector3 startTo;
+
+	void Start(){
+		startFrom = tweenPos.from;
+		startTo = tweenPos.to;
+	}
 
 	public void OnMouseDown(){
 		if(!isWinActive){
@@ -64,6 +71,8 @@ public class WinButton : MonoBehaviour {
 		isWinActive = false;
 		tweenPos.duration = defaultDurationLoop;
 		tweenPos.style = UITweener.Style.Once;
+		tweenPos.from = startFrom;
+		tweenPos.to = startTo;
 		tweenPos.ResetToBeginning();
 		tweenPos.gameObject.SetActive(false);
 	}

@@ -226,8 +226,8 @@ public class Wire : MonoBehaviour
 
     /// <summary>
     /// Clears the virus along a chain, reaching only through slots 0 and 1. The argument is the
-    /// wire it came from, so the walk does not step back. A hub clears its own flag but does not
-    /// pass the clear on. A loop made only of plain pieces has no stopping point here.
+    /// wire it came from, so the walk does not step back, and it stops at a wire already clear, so a
+    /// loop ends. A hub clears its own flag but does not pass the clear on.
     /// </summary>
     public void removeVirus(Wire me)
     {
@@ -236,10 +236,10 @@ public class Wire : MonoBehaviour
         if(getNumberOfCons() > 2)
             return;
 
-        if(cons[0] != null && cons[0] != me)
+        if(cons[0] != null && cons[0] != me && cons[0].virused)
             cons[0].removeVirus(this);
 
-        if(cons[1] != null && cons[1] != me)
+        if(cons[1] != null && cons[1] != me && cons[1].virused)
             cons[1].removeVirus(this);
     }
 
@@ -253,10 +253,10 @@ public class Wire : MonoBehaviour
         if(getNumberOfCons() > 2)
             return;
 
-        if(cons[0] != null && cons[0] != me)
+        if(cons[0] != null && cons[0] != me && !cons[0].virused)
             cons[0].addVirus(this);
 
-        if(cons[1] != null && cons[1] != me)
+        if(cons[1] != null && cons[1] != me && !cons[1].virused)
             cons[1].addVirus(this);
     }
 
@@ -568,7 +568,7 @@ public class Wire : MonoBehaviour
 			}
             return false;
 		}
-        return false;
+        return true;
 	}
 
     /// <summary>

@@ -62,6 +62,7 @@ namespace UnityEngine
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture { get { Texture2D t = new Texture2D(4, 4); t.LoadImage(bytes); return t; } }
 		public Texture2D textureNonReadable { get { return texture; } }
+		public void Dispose() { }
 
 		/// <summary>Escapes as a URL query does: spaces become '+'.</summary>
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }

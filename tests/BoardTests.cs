@@ -20,6 +20,9 @@ public class BoardTests
 		Play.Start();
 		Play.Run("scene Game", "drag 0 1 1 1 2 1 4 3 5 3", "wait 0.2");
 		Assert.Equal("......\n.s.#┏S\n...#┃.\nI━━━┛.\n.....s", Play.Board());
+		Play.Start();
+		Play.Run("scene Game", "drag 0 1 0 0 1 0 2 0 3 0 4 0", "wait 0.2");
+		Assert.Equal("......\n.s.#.s\n...#..\nI.....\n┗━━━━S", Play.Board());
 	}
 
 	[Fact]

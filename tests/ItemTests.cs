@@ -59,8 +59,8 @@ public class ItemTests
 		Play.Start();
 		Play.Run("scene Game", "press hub", "move 1 1", "release", "wait 0.2");
 		Assert.Equal("......\n.s.#.s\n...#..\nIH....\n.....s", Play.Board());
-		Play.Run("drag 1 1 1 2 2 2", "wait 0.2", "press hub", "move 2 3", "release", "wait 0.2");
-		Assert.Equal("......\n.SH#.s\n.┏┛#..\nIH....\n.....s", Play.Board());
+		Play.Run("drag 1 1 2 1 2 2", "wait 0.2", "press hub", "move 2 3", "release", "wait 0.2");
+		Assert.Equal("......\n.SH#.s\n..┃#..\nIH┛...\n.....s", Play.Board());
 	}
 
 	[Fact]

@@ -36,6 +36,18 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void Job1_EveryPageOfTheTableHoldsAtMostItsPageSize()
+	{
+		Play.Start();
+		Play.Run("wait 0.1");
+		LevelTableCreator creator = Player.SceneObjects.First(g => g.name == "levelTable").GetComponent<LevelTableCreator>();
+		creator.maxLevelsInPage = 1;
+		creator.SendMessage("OnLevelsLoadedEnded", "{\"data\": {\"levels\": [\"1\", \"2\", \"3\", \"4\"]}}");
+		Transform pages = creator.rootMeniu.transform;
+		Assert.Equal(new[] { 4, 1, 1, 1, 1 }, Enumerable.Range(0, pages.childCount).Select(i => pages.GetChild(i).childCount));
+	}
+
+	[Fact]
 	public void Job2_TheWebLevelListShowsTheServersLevelsByIdWithSavedStars()
 	{
 		Play.Start(beforeStart: () => PlayerPrefs.SetInt("_Level2", 3));

@@ -25,7 +25,10 @@ public class PartsTests
 		string file = System.IO.Path.Combine(Application.persistentDataPath, "Thumbs", "icon.jpg");
 		Assert.Null(Get(cache, "http://www.sharegame.example/missing.png").val);
 		Assert.False(File.Exists(file));
+		Result<Texture2D> other = new Result<Texture2D>();
+		cache.StartCoroutine(cache.Get("icon", Picture, other));
 		Assert.NotNull(Get(cache, Picture).val);
+		Assert.NotNull(other.val);
 		Assert.Equal(File.ReadAllBytes(System.IO.Path.Combine(StandInServer.Folder, "www/www.sharegame.example/images/share_icon.png")), File.ReadAllBytes(file));
 		Assert.Same(cache.GetCached("icon"), Get(cache, Picture).val);
 		cache.Remove("icon");
@@ -92,9 +95,11 @@ public class PartsTests
 		Play.Run("drag 0 0 1 0 2 0");
 		Assert.Equal(new[] { true, true, true, false }, tiles.Select(t => t.selected));
 		Play.Scene(() => { tiles = Tiles(); new GameObject("array").AddComponent<MouseArray>(); });
-		Assert.Contains("ID: 0  2 0 is First: False is End :True", Play.Run("drag 0 0 1 0 2 0"));
+		Assert.DoesNotContain("exception", Play.Run("press 10 10", "release"));
+		Assert.Contains("ID: 1  2 0 is First: False is End :True", Play.Run("drag 0 0 1 0 2 0"));
 		Assert.True(tiles[2].end);
 		Assert.Equal(new[] { true, true, true, false }, tiles.Select(t => t.selected));
+		Assert.Contains("ID: 2  3 0 is First: True is End :False", Play.Run("drag 3 0 2 0"));
 	}
 
 	[Fact]
@@ -102,6 +107,7 @@ public class PartsTests
 	{
 		TileControl[] tiles = null;
 		Play.Scene(() => { tiles = Tiles(); new GameObject("list").AddComponent<MouseList>(); });
+		Assert.DoesNotContain("exception", Play.Run("press 10 10", "release"));
 		Play.Run("drag 0 0 1 0 2 0 3 0");
 		Assert.True(tiles[0].end && tiles[0].selected && tiles[3].end);
 		Assert.Equal(new[] { true, false, true, true }, tiles.Select(t => t.selected));
