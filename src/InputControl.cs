@@ -1013,7 +1013,7 @@ public partial class InputControl : MonoBehaviour
             {
                 return true;
             }
-            if (wireType == Wire.WireType.HalfVerBot && direction == DIRECTION.NORTH && start == false)
+            if (wireType == Wire.WireType.HalfVerBottom && direction == DIRECTION.NORTH && start == false)
             {
                 return true;
             }
@@ -1403,7 +1403,7 @@ public partial class InputControl : MonoBehaviour
                 if (!multiSnap)
                 {
                     if (type0 != Wire.WireType.HalfHorLeft && type0 != Wire.WireType.HalfHorRight &&
-                        type0 != Wire.WireType.HalfVerBot && type0 != Wire.WireType.HalfVerTop)
+                        type0 != Wire.WireType.HalfVerBottom && type0 != Wire.WireType.HalfVerTop)
                     {
                         return;
                     }
@@ -1435,7 +1435,7 @@ public partial class InputControl : MonoBehaviour
                 
                 // Only reached when the two tiles hold wires that are connected to each other, and
                 // not when both tiles hold hubs. Without a multi-snap object at pos0, pos0 must
-                // also be a half wire (HalfHorLeft, HalfHorRight, HalfVerBot or HalfVerTop), so
+                // also be a half wire (HalfHorLeft, HalfHorRight, HalfVerBottom or HalfVerTop), so
                 // dragging back over a wire only unpicks it one tile at a time from its loose end.
                 wireManager.removeWireAt(pos0, pos1, multiSnap, dir, false);
             }

@@ -765,7 +765,7 @@ public class Wire : MonoBehaviour
     {
         WireType thisWT = (WireType)wireType;
 
-        if(thisWT == WireType.HalfHorLeft || thisWT == WireType.HalfHorRight || thisWT == WireType.HalfVerBot || thisWT == WireType.HalfVerTop)
+        if(thisWT == WireType.HalfHorLeft || thisWT == WireType.HalfHorRight || thisWT == WireType.HalfVerBottom || thisWT == WireType.HalfVerTop)
             return true;
 
         return false;
@@ -851,7 +851,7 @@ public class Wire : MonoBehaviour
 
 		else if(thisWT == WireType.TurnUp)
         {
-			if(conWT == WireType.HalfVerBot) {
+			if(conWT == WireType.HalfVerBottom) {
 				changeType((int) WireType.HalfHorLeft);
 			}
 			else if(conWT == WireType.HalfHorRight) { 
@@ -860,7 +860,7 @@ public class Wire : MonoBehaviour
         }
         else if(thisWT == WireType.TurnDown)
         {
-            if(conWT == WireType.HalfVerBot)
+            if(conWT == WireType.HalfVerBottom)
             {
                 changeType((int) WireType.HalfHorRight);
             }
@@ -877,7 +877,7 @@ public class Wire : MonoBehaviour
             }
             else if(conWT == WireType.HalfHorLeft)
             {
-                changeType((int) WireType.HalfVerBot);
+                changeType((int) WireType.HalfVerBottom);
             }
         }
         else if(thisWT == WireType.TurnLeft)
@@ -888,7 +888,7 @@ public class Wire : MonoBehaviour
             }
             else if(conWT == WireType.HalfHorRight)
             {
-                changeType((int) WireType.HalfVerBot);
+                changeType((int) WireType.HalfVerBottom);
             }
         }
 		else if(thisWT == WireType.Cross) {
@@ -898,7 +898,7 @@ public class Wire : MonoBehaviour
 			else if(conWT == WireType.HalfHorRight) {
 				changeType((int) WireType.TRight);
 			}
-			else if(conWT == WireType.HalfVerBot) {
+			else if(conWT == WireType.HalfVerBottom) {
 				changeType((int) WireType.TDown);
 			}
 			else if(conWT == WireType.HalfHorLeft) {
@@ -925,13 +925,13 @@ public class Wire : MonoBehaviour
                     {
                         if(!hubRemove)
                         {
-                            changeType((int) WireType.HalfVerBot);
+                            changeType((int) WireType.HalfVerBottom);
                             con.changeType((int) WireType.HalfVerTop);
                         }
                         else
                         {
                             changeType((int) WireType.HalfVerTop);
-                            con.changeType((int) WireType.HalfVerBot);
+                            con.changeType((int) WireType.HalfVerBottom);
                         }
                     }
                     else
@@ -939,11 +939,11 @@ public class Wire : MonoBehaviour
                         if(!hubRemove)
                         {
                             changeType((int) WireType.HalfVerTop);
-                            con.changeType((int) WireType.HalfVerBot);
+                            con.changeType((int) WireType.HalfVerBottom);
                         }
                         else
                         {
-                            changeType((int) WireType.HalfVerBot);
+                            changeType((int) WireType.HalfVerBottom);
                             con.changeType((int) WireType.HalfVerTop);
                         }
                     }
@@ -952,9 +952,9 @@ public class Wire : MonoBehaviour
                 {
                     con.changeType((int) WireType.HalfVerTop);
                 }
-                else if(thisWT == WireType.HalfVerBot)
+                else if(thisWT == WireType.HalfVerBottom)
                 {
-                    con.changeType((int) WireType.HalfVerBot);
+                    con.changeType((int) WireType.HalfVerBottom);
                 }
                 else if(thisWT == WireType.TurnDown)
                 {
@@ -969,12 +969,12 @@ public class Wire : MonoBehaviour
                 else if(thisWT == WireType.TurnLeft)
                 {
                     changeType((int) WireType.HalfHorLeft);
-                    con.changeType((int) WireType.HalfVerBot);
+                    con.changeType((int) WireType.HalfVerBottom);
                 }
                 else if(thisWT == WireType.TurnRight)
                 {
                     changeType((int) WireType.HalfHorRight);
-                    con.changeType((int) WireType.HalfVerBot);
+                    con.changeType((int) WireType.HalfVerBottom);
                 }
             }
 
@@ -1029,12 +1029,12 @@ public class Wire : MonoBehaviour
                 }
                 else if(thisWT == WireType.TurnLeft)
                 {
-                    changeType((int) WireType.HalfVerBot);
+                    changeType((int) WireType.HalfVerBottom);
                     con.changeType((int) WireType.HalfHorLeft);
                 }
                 else if(thisWT == WireType.TurnRight)
                 {
-                    changeType((int) WireType.HalfVerBot);
+                    changeType((int) WireType.HalfVerBottom);
                     con.changeType((int) WireType.HalfHorRight);
                 }
             }
@@ -1046,7 +1046,7 @@ public class Wire : MonoBehaviour
                     changeType((int) WireType.HalfVerTop);
                     con.changeType((int) WireType.HalfHorLeft);
                 }
-                else if(thisWT == WireType.HalfVerBot)
+                else if(thisWT == WireType.HalfVerBottom)
                 {
                     con.changeType((int) WireType.HalfHorLeft);
                 }
@@ -1063,12 +1063,12 @@ public class Wire : MonoBehaviour
                 {
                     if(dir == InputControl.DIRECTION.WEST)
                     {
-                        changeType((int) WireType.HalfVerBot);
+                        changeType((int) WireType.HalfVerBottom);
                         con.changeType((int) WireType.HalfVerTop);
                     }
                     else if(dir == InputControl.DIRECTION.EAST)
                     {
-                        changeType((int) WireType.HalfVerBot);
+                        changeType((int) WireType.HalfVerBottom);
                         con.changeType((int) WireType.HalfVerTop);
                     }
                     else
@@ -1096,7 +1096,7 @@ public class Wire : MonoBehaviour
                     changeType((int) WireType.HalfVerTop);
                     con.changeType((int) WireType.HalfHorRight);
                 }
-                else if(thisWT == WireType.HalfVerBot)
+                else if(thisWT == WireType.HalfVerBottom)
                 {
                     con.changeType((int) WireType.HalfHorRight);
                 }
@@ -1123,12 +1123,12 @@ public class Wire : MonoBehaviour
                 {
                     if(dir == InputControl.DIRECTION.EAST)
                     {
-                        changeType((int) WireType.HalfVerBot);
+                        changeType((int) WireType.HalfVerBottom);
                         con.changeType((int) WireType.HalfVerTop);
                     }
                     else if(dir == InputControl.DIRECTION.WEST)
                     {
-                        changeType((int) WireType.HalfVerBot);
+                        changeType((int) WireType.HalfVerBottom);
                         con.changeType((int) WireType.HalfVerTop);
                     }
                     else
@@ -1143,7 +1143,7 @@ public class Wire : MonoBehaviour
             {
                 if(thisWT == WireType.Ver)
                 {
-                    changeType((int) WireType.HalfVerBot);
+                    changeType((int) WireType.HalfVerBottom);
                     con.changeType((int) WireType.HalfHorLeft);
                 }
                 else if(thisWT == WireType.HalfVerTop)
@@ -1153,11 +1153,11 @@ public class Wire : MonoBehaviour
                 else if(thisWT == WireType.Hor)
                 {
                     changeType((int) WireType.HalfHorLeft);
-                    con.changeType((int) WireType.HalfVerBot);
+                    con.changeType((int) WireType.HalfVerBottom);
                 }
                 else if(thisWT == WireType.HalfHorRight)
                 {
-                    con.changeType((int) WireType.HalfVerBot);
+                    con.changeType((int) WireType.HalfVerBottom);
                 }
                 else if(thisWT == WireType.TurnUp)
                 {
@@ -1179,13 +1179,13 @@ public class Wire : MonoBehaviour
                     else
                     {
                         changeType((int) WireType.HalfVerTop);
-                        con.changeType((int) WireType.HalfVerBot);
+                        con.changeType((int) WireType.HalfVerBottom);
                     }
                 }
                 else if(thisWT == WireType.TurnRight)
                 {
-                    changeType((int) WireType.HalfVerBot);
-                    con.changeType((int) WireType.HalfVerBot);
+                    changeType((int) WireType.HalfVerBottom);
+                    con.changeType((int) WireType.HalfVerBottom);
                 }
             }
 
@@ -1193,7 +1193,7 @@ public class Wire : MonoBehaviour
             {
                 if(thisWT == WireType.Ver)
                 {
-                    changeType((int) WireType.HalfVerBot);
+                    changeType((int) WireType.HalfVerBottom);
                     con.changeType((int) WireType.HalfHorRight);
                 }
                 else if(thisWT == WireType.HalfVerTop)
@@ -1203,11 +1203,11 @@ public class Wire : MonoBehaviour
                 else if(thisWT == WireType.Hor)
                 {
                     changeType((int) WireType.HalfHorRight);
-                    con.changeType((int) WireType.HalfVerBot);
+                    con.changeType((int) WireType.HalfVerBottom);
                 }
                 else if(thisWT == WireType.HalfHorLeft)
                 {
-                    con.changeType((int) WireType.HalfVerBot);
+                    con.changeType((int) WireType.HalfVerBottom);
                 }
                 else if(thisWT == WireType.TurnUp)
                 {
@@ -1224,7 +1224,7 @@ public class Wire : MonoBehaviour
                     else
                     {
                         changeType((int) WireType.HalfVerTop);
-                        con.changeType((int) WireType.HalfVerBot);
+                        con.changeType((int) WireType.HalfVerBottom);
                     }
                 }
                 else if(thisWT == WireType.TurnDown)
@@ -1234,8 +1234,8 @@ public class Wire : MonoBehaviour
                 }
                 else if(thisWT == WireType.TurnLeft)
                 {
-                    changeType((int) WireType.HalfVerBot);
-                    con.changeType((int) WireType.HalfVerBot);
+                    changeType((int) WireType.HalfVerBottom);
+                    con.changeType((int) WireType.HalfVerBottom);
                 }
             }
 
@@ -1249,7 +1249,7 @@ public class Wire : MonoBehaviour
 					changeType((int) WireType.HalfHorLeft);
 					con.changeType((int) WireType.Ver);
 				}
-                else if(thisWT == WireType.HalfVerBot)
+                else if(thisWT == WireType.HalfVerBottom)
                 {
                     con.changeType((int) WireType.TurnLeft);
                 }
@@ -1267,7 +1267,7 @@ public class Wire : MonoBehaviour
                         }
                         else
                         {
-                            changeType((int) WireType.HalfVerBot);
+                            changeType((int) WireType.HalfVerBottom);
                             con.changeType((int) WireType.TurnUp);
                         }
                     }
@@ -1275,7 +1275,7 @@ public class Wire : MonoBehaviour
                     {
                         if(!hubRemove)
                         {
-                            changeType((int) WireType.HalfVerBot);
+                            changeType((int) WireType.HalfVerBottom);
                             con.changeType((int) WireType.TurnUp);
                         }
                         else
@@ -1286,7 +1286,7 @@ public class Wire : MonoBehaviour
                     }
                     else
                     {
-                        changeType((int) WireType.HalfVerBot);
+                        changeType((int) WireType.HalfVerBottom);
                         con.changeType((int) WireType.TurnUp);
                     }
                 }
@@ -1298,7 +1298,7 @@ public class Wire : MonoBehaviour
                 {
                     if(dir == InputControl.DIRECTION.WEST)
                     {
-                        changeType((int) WireType.HalfVerBot);
+                        changeType((int) WireType.HalfVerBottom);
                         con.changeType((int) WireType.Ver);
                     }
                     else if(dir == InputControl.DIRECTION.SOUTH)
@@ -1313,7 +1313,7 @@ public class Wire : MonoBehaviour
                     }
                     else if(dir == InputControl.DIRECTION.EAST)
                     {
-                        changeType((int) WireType.HalfVerBot);
+                        changeType((int) WireType.HalfVerBottom);
                         con.changeType((int) WireType.Ver);
                     }
                 }
@@ -1443,7 +1443,7 @@ public class Wire : MonoBehaviour
                 {
                     con.changeType((int) WireType.TurnUp);
                 }
-                else if(thisWT == WireType.HalfVerBot)
+                else if(thisWT == WireType.HalfVerBottom)
                 {
                     con.changeType((int) WireType.Hor);
                 }
@@ -1457,12 +1457,12 @@ public class Wire : MonoBehaviour
                     if(dir == InputControl.DIRECTION.WEST)
                     {
                         con.changeType((int) WireType.TurnDown);
-                        changeType((int) WireType.HalfVerBot);
+                        changeType((int) WireType.HalfVerBottom);
                     }
                     else if(dir == InputControl.DIRECTION.EAST)
                     {
                         con.changeType((int) WireType.TurnDown);
-                        changeType((int) WireType.HalfVerBot);
+                        changeType((int) WireType.HalfVerBottom);
                     }
                     else
                     {
@@ -1490,7 +1490,7 @@ public class Wire : MonoBehaviour
                     else
                     {
                         con.changeType((int) WireType.TurnUp);
-                        changeType((int) WireType.HalfVerBot);
+                        changeType((int) WireType.HalfVerBottom);
                     }
                 }
                 else if(thisWT == WireType.TurnDown)
@@ -1560,7 +1560,7 @@ public class Wire : MonoBehaviour
 					changeType((int)WireType.HalfHorRight);
 					con.changeType((int)WireType.Ver);
 				}
-                else if(thisWT == WireType.HalfVerBot)
+                else if(thisWT == WireType.HalfVerBottom)
                 {
                     con.changeType((int) WireType.TurnRight);
                 }
@@ -1575,7 +1575,7 @@ public class Wire : MonoBehaviour
                         }
                         else
                         {
-                            changeType((int) WireType.HalfVerBot);
+                            changeType((int) WireType.HalfVerBottom);
                             con.changeType((int) WireType.TurnDown);
                         }
                     }
@@ -1583,7 +1583,7 @@ public class Wire : MonoBehaviour
                     {
                         if(!hubRemove)
                         {
-                            changeType((int) WireType.HalfVerBot);
+                            changeType((int) WireType.HalfVerBottom);
                             con.changeType((int) WireType.TurnDown);
                         }
                         else
@@ -1594,7 +1594,7 @@ public class Wire : MonoBehaviour
                     }
                     else
                     {
-                        changeType((int) WireType.HalfVerBot);
+                        changeType((int) WireType.HalfVerBottom);
                         con.changeType((int) WireType.TurnDown);
                     }
                 }
@@ -1616,7 +1616,7 @@ public class Wire : MonoBehaviour
                     }
                     else
                     {
-                        changeType((int) WireType.HalfVerBot);
+                        changeType((int) WireType.HalfVerBottom);
                         con.changeType((int) WireType.Ver);
                     }
                 }
@@ -1750,7 +1750,7 @@ public class Wire : MonoBehaviour
                 else if(thisWT == WireType.Ver)
                 {
                     con.changeType((int) WireType.Hor);
-                    changeType((int) WireType.HalfVerBot);
+                    changeType((int) WireType.HalfVerBottom);
                 }
                 else if(thisWT == WireType.TurnDown)
                 {
@@ -1773,7 +1773,7 @@ public class Wire : MonoBehaviour
                 else if(thisWT == WireType.TurnRight)
                 {
                     con.changeType((int) WireType.TurnRight);
-                    changeType((int) WireType.HalfVerBot);
+                    changeType((int) WireType.HalfVerBottom);
                 }
                 else if(thisWT == WireType.TurnUp)
                 {
@@ -1796,7 +1796,7 @@ public class Wire : MonoBehaviour
                 else if(thisWT == WireType.TurnLeft)
                 {
                     con.changeType((int) WireType.TurnLeft);
-                    changeType((int) WireType.HalfVerBot);
+                    changeType((int) WireType.HalfVerBottom);
                 }
                 else if(thisWT == WireType.TRight)
                 {
@@ -1866,7 +1866,7 @@ public class Wire : MonoBehaviour
 				else if(thisWT == WireType.HalfHorRight) {
                     con.changeType((int) WireType.TRight);
 				}
-				else if(thisWT == WireType.HalfVerBot) {
+				else if(thisWT == WireType.HalfVerBottom) {
                     con.changeType((int) WireType.TDown);
 				}
 				else if(thisWT == WireType.HalfVerTop) {
@@ -1885,7 +1885,7 @@ public class Wire : MonoBehaviour
 				else if(thisWT == WireType.Ver) {
 					if(dir == InputControl.DIRECTION.SOUTH) {
                         con.changeType((int) WireType.TUp);
-                        changeType((int) WireType.HalfVerBot);
+                        changeType((int) WireType.HalfVerBottom);
 					}
 					else {
                         con.changeType((int) WireType.TDown);
@@ -1894,7 +1894,7 @@ public class Wire : MonoBehaviour
 				}
 				else if(thisWT == WireType.TurnRight) {
 					if(dir == InputControl.DIRECTION.WEST) {
-						changeType((int) WireType.HalfVerBot);
+						changeType((int) WireType.HalfVerBottom);
                         con.changeType((int) WireType.TRight);
 					}
 					else if(dir == InputControl.DIRECTION.NORTH) {
@@ -1914,7 +1914,7 @@ public class Wire : MonoBehaviour
 				}
 				else if(thisWT == WireType.TurnLeft) {
 					if(dir == InputControl.DIRECTION.EAST) {
-						changeType((int) WireType.HalfVerBot);
+						changeType((int) WireType.HalfVerBottom);
                         con.changeType((int) WireType.TLeft);
 					}
 					else {
@@ -2023,7 +2023,7 @@ public class Wire : MonoBehaviour
     /// </summary>
     public enum WireType
     {
-        HalfVerBot,
+        HalfVerBottom,
         HalfHorRight,
         TurnRight,
         HalfVerTop,
@@ -2037,7 +2037,6 @@ public class Wire : MonoBehaviour
         TRight,
         TUp,
         TDown,
-        Cross,
-        HalfVerBottom = HalfVerBot
+        Cross
     }
 }
