@@ -186,7 +186,7 @@ public class WireManager : MonoBehaviour
 	// add - adds a wire to the specified position to the screen (public method)
 	public bool add(Vector2 position, InputControl.DIRECTION direction, Wire connection, bool allowConnection0 = true, bool allowConnection1 = true, bool inet = false, bool connect = false, bool sheepCon = false, bool virus = false)
 	{
-		int num = 0;
+		int newType = 0;
 		// Occupied cell: the three refusal checks run first, and any of them ends the drag with
 		// the delete sound.
 		if (wireMap.ContainsKey(position))
@@ -235,260 +235,260 @@ public class WireManager : MonoBehaviour
 					if(direction == InputControl.DIRECTION.EAST){
 						if(wireType == Wire.WireType.HalfHorLeft){
 							if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(8);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(8);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(8);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(8);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TRight){
-								connection.changeType(8);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(8);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(8);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.HalfVerBottom){
 							if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(2);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(2);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(2);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(2);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(2);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(2);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TRight){
-								connection.changeType(2);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.HalfVerTop){
 							if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(5);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(5);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(5);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(5);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(5);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(5);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TRight){
-								connection.changeType(5);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.TLeft){
 							if(wireType0 == Wire.WireType.TRight){
-								connection.changeType(14);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(14);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(14);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(14);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(14);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(14);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(14);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.TurnUp){
 							if(wireType0 == Wire.WireType.TRight){
-								connection.changeType(12);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(12);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(12);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(12);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(12);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(12);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(12);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.TurnLeft){
 							if(wireType0 == Wire.WireType.TRight){
-								connection.changeType(13);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(13);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(13);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(13);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(13);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(13);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(13);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.Ver){
 							if(wireType0 == Wire.WireType.TRight){
-								connection.changeType(11);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(11);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(11);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(11);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(11);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(11);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(11);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 						}
@@ -496,260 +496,260 @@ public class WireManager : MonoBehaviour
 					else if(direction == InputControl.DIRECTION.WEST){
 						if(wireType == Wire.WireType.HalfHorRight){
 							if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(8);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(8);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(8);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(8);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TLeft){
-								connection.changeType(8);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(8);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(8);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.Hor);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.HalfVerBottom){
 							if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(7);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(7);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(7);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(7);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(7);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(7);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TLeft){
-								connection.changeType(7);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.HalfVerTop){
 							if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(9);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(9);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(9);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(9);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(9);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(9);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TLeft){
-								connection.changeType(9);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.TRight){
 							if(wireType0 == Wire.WireType.TLeft){
-								connection.changeType(14);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(14);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(14);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(14);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(14);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(14);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(14);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.TurnDown){
 							if(wireType0 == Wire.WireType.TLeft){
-								connection.changeType(12);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(12);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(12);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(12);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(12);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(12);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(12);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.TurnRight){
 							if(wireType0 == Wire.WireType.TLeft){
-								connection.changeType(13);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(13);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(13);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(13);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(13);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(13);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(13);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.Ver){
 							if(wireType0 == Wire.WireType.TLeft){
-								connection.changeType(10);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(10);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(10);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Ver){
-								connection.changeType(10);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(10);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(10);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(10);
-								connectionWire.changeType(8);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.Hor);
 								connecting = true;
 							}
 						}
@@ -757,264 +757,264 @@ public class WireManager : MonoBehaviour
 					else if(direction == InputControl.DIRECTION.SOUTH){
 						if(wireType == Wire.WireType.HalfVerTop){
 							if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(4);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(4);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(4);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(4);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TDown){
-								connection.changeType(4);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(4);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(4);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 
 						}
 						else if(wireType == Wire.WireType.HalfHorLeft){
 							if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(7);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(7);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(7);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(7);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(7);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(7);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TDown){
-								connection.changeType(7);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TurnLeft);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.HalfHorRight){
 							if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(2);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(2);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(2);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(2);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(2);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(2);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TDown){
-								connection.changeType(2);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TurnRight);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.TUp){
 							if(wireType0 == Wire.WireType.TDown){
-								connection.changeType(14);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(14);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(14);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(14);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(14);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(14);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(14);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 
 						}
 						else if(wireType == Wire.WireType.TurnDown){
 							if(wireType0 == Wire.WireType.TDown){
-								connection.changeType(11);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(11);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(11);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(11);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(11);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(11);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(11);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 
 						}
 						else if(wireType == Wire.WireType.TurnUp){
 							if(wireType0 == Wire.WireType.TDown){
-								connection.changeType(10);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(10);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(10);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(10);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(10);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(10);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(10);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 
 						}
 						else if(wireType == Wire.WireType.Hor){
 							if(wireType0 == Wire.WireType.TDown){
-								connection.changeType(13);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnRight){
-								connection.changeType(13);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnLeft){
-								connection.changeType(13);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(13);
-								connectionWire.changeType(12);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(13);
-								connectionWire.changeType(9);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TurnUp);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(13);
-								connectionWire.changeType(5);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.TurnDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerBottom){
-								connection.changeType(13);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.TDown);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 
@@ -1025,261 +1025,261 @@ public class WireManager : MonoBehaviour
 					else if(direction == InputControl.DIRECTION.NORTH){
 						if(wireType == Wire.WireType.HalfVerBottom){
 							if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(4);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(4);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(4);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(4);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TUp){
-								connection.changeType(4);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(4);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(4);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.Ver);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 
 						}
 						else if(wireType == Wire.WireType.HalfHorLeft){
 							if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(9);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(9);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(9);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(9);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(9);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(9);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TUp){
-								connection.changeType(9);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TurnUp);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.HalfHorRight){
 							if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(5);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(5);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(5);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(5);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(5);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(5);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TUp){
-								connection.changeType(5);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TurnDown);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.TDown){
 							if(wireType0 == Wire.WireType.TUp){
-								connection.changeType(14);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(14);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(14);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(14);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(14);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(14);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(14);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.Cross);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.TurnRight){
 							if(wireType0 == Wire.WireType.TUp){
-								connection.changeType(11);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(11);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(11);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(11);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(11);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(11);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(11);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TRight);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.TurnLeft){
 							if(wireType0 == Wire.WireType.TUp){
-								connection.changeType(10);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(10);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(10);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(10);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(10);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(10);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(10);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TLeft);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 						}
 						else if(wireType == Wire.WireType.Hor){
 							if(wireType0 == Wire.WireType.TUp){
-								connection.changeType(12);
-								connectionWire.changeType(14);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.Cross);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnDown){
-								connection.changeType(12);
-								connectionWire.changeType(11);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.TurnUp){
-								connection.changeType(12);
-								connectionWire.changeType(10);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.Hor){
-								connection.changeType(12);
-								connectionWire.changeType(13);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TDown);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorLeft){
-								connection.changeType(12);
-								connectionWire.changeType(7);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TurnLeft);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfHorRight){
-								connection.changeType(12);
-								connectionWire.changeType(2);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.TurnRight);
 								connecting = true;
 							}
 							else if(wireType0 == Wire.WireType.HalfVerTop){
-								connection.changeType(12);
-								connectionWire.changeType(4);
+								connection.changeType((int) Wire.WireType.TUp);
+								connectionWire.changeType((int) Wire.WireType.Ver);
 								connecting = true;
 							}
 						}
@@ -1325,22 +1325,22 @@ public class WireManager : MonoBehaviour
 			// Free cell with an existing end: resolveWire bends that end and returns the type of
 			// the new piece.
 			if(connection != null){
-				num = resolveWire (direction, connection, position, new Vector3(position.x * squareSize, position.y * squareSize, wireDepth));
+				newType = resolveWire (direction, connection, position, new Vector3(position.x * squareSize, position.y * squareSize, wireDepth));
 			}
 			else{
 				if (direction == InputControl.DIRECTION.EAST) {
-					num = 6;
+					newType = (int) Wire.WireType.HalfHorLeft;
 				}
 				else if (direction == InputControl.DIRECTION.WEST) {
-					num = 1;
+					newType = (int) Wire.WireType.HalfHorRight;
 				}
 				else if (direction == InputControl.DIRECTION.SOUTH) {
-					num = 3;
+					newType = (int) Wire.WireType.HalfVerTop;
 				}
 				else if(direction == InputControl.DIRECTION.NORTH){
-					num = 0;
+					newType = (int) Wire.WireType.HalfVerBottom;
 				}
-				connection = createWireStart(position, new Vector3(position.x * squareSize, position.y * squareSize, wireDepth), (Wire.WireType) num, direction, inet, connect, sheepCon, virus);
+				connection = createWireStart(position, new Vector3(position.x * squareSize, position.y * squareSize, wireDepth), (Wire.WireType) newType, direction, inet, connect, sheepCon, virus);
 				
 				// allowConnection0 applies to the first piece, allowConnection1 to the piece
 				// placed here.
@@ -1361,7 +1361,7 @@ public class WireManager : MonoBehaviour
 			wire.transform.position = levelManager.GetGridTransform((int)position.x,(int)position.y);
 			wire.SetActive (true);
 			Wire wireScript = wire.GetComponent<Wire>();
-			wireScript.init(num, connection, inet, connect, sheepCon, virus);
+			wireScript.init(newType, connection, inet, connect, sheepCon, virus);
 			wireMap.Add (position, wireScript);
 			
 			// remember to add the new wire node!
@@ -1411,27 +1411,28 @@ public class WireManager : MonoBehaviour
 	// This method creates the first of two wires. This method is designed for the first click when creating wires. (private)
 	private Wire createWireStart(Vector2 pos, Vector3 worldPos, Wire.WireType wireType, InputControl.DIRECTION direction, bool inet, bool connect, bool sheepCon, bool virus)
 	{
-		// Direction codes are mirrored here: a HalfHorLeft request is given code 1 one cell to the
-		// left, HalfHorRight code 6 one cell right, HalfVerBottom code 3 one cell down, HalfVerTop
-		// code 0 one cell up. For example, pos (4,2) with HalfHorRight places code 6 at (5,2).
-		int num = 0;
+		// Direction types are mirrored here: a HalfHorLeft request places HalfHorRight one cell to
+		// the left, HalfHorRight places HalfHorLeft one cell right, HalfVerBottom places HalfVerTop
+		// one cell down, HalfVerTop places HalfVerBottom one cell up. For example, pos (4,2) with
+		// HalfHorRight places HalfHorLeft at (5,2).
+		int newType = 0;
 		Vector3 worldPos1 = Vector3.zero;
 		Vector2 pos1 = Vector2.zero;
 		
 		if (wireType == Wire.WireType.HalfHorLeft) {
-			num = 1;
+			newType = (int) Wire.WireType.HalfHorRight;
 			worldPos1 = new Vector3(worldPos.x - squareSize, worldPos.y, wireDepth);
 			pos1 = new Vector2(pos.x - 1, pos.y);
 		} else if (wireType == Wire.WireType.HalfHorRight) {
-			num = 6;
+			newType = (int) Wire.WireType.HalfHorLeft;
 			worldPos1 = new Vector3(worldPos.x + squareSize, worldPos.y, wireDepth);
 			pos1 = new Vector2(pos.x + 1, pos.y);
 		} else if (wireType == Wire.WireType.HalfVerBottom) {
-			num = 3;
+			newType = (int) Wire.WireType.HalfVerTop;
 			worldPos1 = new Vector3(worldPos.x, worldPos.y - squareSize, wireDepth);
 			pos1 = new Vector2(pos.x, pos.y - 1);
 		} else if (wireType == Wire.WireType.HalfVerTop) {
-			num = 0;
+			newType = (int) Wire.WireType.HalfVerBottom;
 			worldPos1 = new Vector3(worldPos.x, worldPos.y + squareSize, wireDepth);
 			pos1 = new Vector2(pos.x, pos.y + 1);
 		}
@@ -1441,7 +1442,7 @@ public class WireManager : MonoBehaviour
 		wire.transform.position = levelManager.GetGridTransform((int)pos1.x,(int)pos1.y);
 		wire.SetActive (true);
 		Wire wireScript = wire.GetComponent<Wire>();
-		wireScript.init (num, null, inet, connect, sheepCon, virus);
+		wireScript.init (newType, null, inet, connect, sheepCon, virus);
 		// Dictionary.Add throws if that neighbouring cell already holds a wire.
 		wireMap.Add (pos1, wireScript);
 		
@@ -1515,148 +1516,148 @@ public class WireManager : MonoBehaviour
 	private int resolveWire(InputControl.DIRECTION direction, Wire endWire, Vector2 pos, Vector3 worldPos) {
 		Wire.WireType wireType = (Wire.WireType)(endWire.wireType);
 		if (direction == InputControl.DIRECTION.EAST && wireType == Wire.WireType.HalfHorLeft) {
-			endWire.changeType(8);
-			return 6;
+			endWire.changeType((int) Wire.WireType.Hor);
+			return (int) Wire.WireType.HalfHorLeft;
 		}
 		if (direction == InputControl.DIRECTION.NORTH && wireType == Wire.WireType.HalfHorLeft) {
-			endWire.changeType(9);
-			return 0;
+			endWire.changeType((int) Wire.WireType.TurnUp);
+			return (int) Wire.WireType.HalfVerBottom;
 		}
 		if (direction == InputControl.DIRECTION.NORTH && wireType == Wire.WireType.HalfHorRight) {
-			endWire.changeType(5);
-			return 0;
+			endWire.changeType((int) Wire.WireType.TurnDown);
+			return (int) Wire.WireType.HalfVerBottom;
 		}
 		if (direction == InputControl.DIRECTION.SOUTH && wireType == Wire.WireType.HalfHorLeft) {
-			endWire.changeType(7);
-			return 3;
+			endWire.changeType((int) Wire.WireType.TurnLeft);
+			return (int) Wire.WireType.HalfVerTop;
 		}
 		if (direction == InputControl.DIRECTION.SOUTH && wireType == Wire.WireType.HalfHorRight) {
-			endWire.changeType(2);
-			return 3;
+			endWire.changeType((int) Wire.WireType.TurnRight);
+			return (int) Wire.WireType.HalfVerTop;
 		}
 		if (direction == InputControl.DIRECTION.WEST && wireType == Wire.WireType.HalfHorRight) {
-			endWire.changeType(8);
-			return 1;
+			endWire.changeType((int) Wire.WireType.Hor);
+			return (int) Wire.WireType.HalfHorRight;
 		}
 		if (direction == InputControl.DIRECTION.NORTH && wireType == Wire.WireType.HalfVerBottom) {
-			endWire.changeType(4);
-			return 0;
+			endWire.changeType((int) Wire.WireType.Ver);
+			return (int) Wire.WireType.HalfVerBottom;
 		}
 		if (direction == InputControl.DIRECTION.EAST && wireType == Wire.WireType.HalfVerBottom) {
-			endWire.changeType(2);
-			return 6;
+			endWire.changeType((int) Wire.WireType.TurnRight);
+			return (int) Wire.WireType.HalfHorLeft;
 		}
 		if (direction == InputControl.DIRECTION.EAST && wireType == Wire.WireType.HalfVerTop) {
-			endWire.changeType(5);
-			return 6;
+			endWire.changeType((int) Wire.WireType.TurnDown);
+			return (int) Wire.WireType.HalfHorLeft;
 		}
 		if (direction == InputControl.DIRECTION.WEST && wireType == Wire.WireType.HalfVerBottom) {
-			endWire.changeType(7);
-			return 1;
+			endWire.changeType((int) Wire.WireType.TurnLeft);
+			return (int) Wire.WireType.HalfHorRight;
 		}
 		if (direction == InputControl.DIRECTION.WEST && wireType == Wire.WireType.HalfVerTop) {
-			endWire.changeType(9);
-			return 1;
+			endWire.changeType((int) Wire.WireType.TurnUp);
+			return (int) Wire.WireType.HalfHorRight;
 		}
 		if (direction == InputControl.DIRECTION.SOUTH && wireType == Wire.WireType.HalfVerTop) {
-			endWire.changeType(4);
-			return 3;
+			endWire.changeType((int) Wire.WireType.Ver);
+			return (int) Wire.WireType.HalfVerTop;
 		}
 		if (wireType == Wire.WireType.TurnUp) 
 		{
 			if (direction == InputControl.DIRECTION.SOUTH) {
-				endWire.changeType(10);
-				return 3;
+				endWire.changeType((int) Wire.WireType.TLeft);
+				return (int) Wire.WireType.HalfVerTop;
 			}
 			if (direction == InputControl.DIRECTION.EAST) {
-				endWire.changeType(12);
-				return 6;
+				endWire.changeType((int) Wire.WireType.TUp);
+				return (int) Wire.WireType.HalfHorLeft;
 			}
 		} 
 		else if (wireType == Wire.WireType.TurnDown) 
 		{
 			if (direction == InputControl.DIRECTION.SOUTH) {
-				endWire.changeType(11);
-				return 3;
+				endWire.changeType((int) Wire.WireType.TRight);
+				return (int) Wire.WireType.HalfVerTop;
 			}
 			if (direction == InputControl.DIRECTION.WEST) {
-				endWire.changeType(12);
-				return 1;
+				endWire.changeType((int) Wire.WireType.TUp);
+				return (int) Wire.WireType.HalfHorRight;
 			}
 		} 
 		else if (wireType == Wire.WireType.TurnLeft) 
 		{
 			if (direction == InputControl.DIRECTION.NORTH) {
-				endWire.changeType(10);
-				return 0;
+				endWire.changeType((int) Wire.WireType.TLeft);
+				return (int) Wire.WireType.HalfVerBottom;
 			}
 			if (direction == InputControl.DIRECTION.EAST) {
-				endWire.changeType(13);
-				return 6;
+				endWire.changeType((int) Wire.WireType.TDown);
+				return (int) Wire.WireType.HalfHorLeft;
 			}
 		} 
 		else if (wireType == Wire.WireType.TurnRight) 
 		{
 			if (direction == InputControl.DIRECTION.NORTH) {
-				endWire.changeType(11);
-				return 0;
+				endWire.changeType((int) Wire.WireType.TRight);
+				return (int) Wire.WireType.HalfVerBottom;
 			}
 			if (direction == InputControl.DIRECTION.WEST) {
-				endWire.changeType(13);
-				return 1;
+				endWire.changeType((int) Wire.WireType.TDown);
+				return (int) Wire.WireType.HalfHorRight;
 			}
 		} 
 		else if (wireType == Wire.WireType.TUp) 
 		{
 			if (direction == InputControl.DIRECTION.SOUTH) {
-				endWire.changeType(14);
-				return 3;
+				endWire.changeType((int) Wire.WireType.Cross);
+				return (int) Wire.WireType.HalfVerTop;
 			}
 		} 
 		else if (wireType == Wire.WireType.TDown) 
 		{
 			if (direction == InputControl.DIRECTION.NORTH) {
-				endWire.changeType(14);
-				return 0;
+				endWire.changeType((int) Wire.WireType.Cross);
+				return (int) Wire.WireType.HalfVerBottom;
 			}
 		} 
 		else if (wireType == Wire.WireType.TLeft) 
 		{
 			if (direction == InputControl.DIRECTION.EAST) {
-				endWire.changeType(14);
-				return 6;
+				endWire.changeType((int) Wire.WireType.Cross);
+				return (int) Wire.WireType.HalfHorLeft;
 			}
 		} 
 		else if (wireType == Wire.WireType.TRight) 
 		{
 			if (direction == InputControl.DIRECTION.WEST) {
-				endWire.changeType(14);
-				return 1;
+				endWire.changeType((int) Wire.WireType.Cross);
+				return (int) Wire.WireType.HalfHorRight;
 			}
 		} 
 		else if (wireType == Wire.WireType.Hor) 
 		{
 			if (direction == InputControl.DIRECTION.NORTH) {
-				endWire.changeType(12);
-				return 0;
+				endWire.changeType((int) Wire.WireType.TUp);
+				return (int) Wire.WireType.HalfVerBottom;
 			}
 			if (direction == InputControl.DIRECTION.SOUTH) {
-				endWire.changeType(13);
-				return 3;
+				endWire.changeType((int) Wire.WireType.TDown);
+				return (int) Wire.WireType.HalfVerTop;
 			}
 		} 
 		else if (wireType == Wire.WireType.Ver) 
 		{
 			if (direction == InputControl.DIRECTION.WEST) {
-				endWire.changeType(10);
-				return 1;
+				endWire.changeType((int) Wire.WireType.TLeft);
+				return (int) Wire.WireType.HalfHorRight;
 			}
 			if (direction == InputControl.DIRECTION.EAST) {
-				endWire.changeType(11);
-				return 6;
+				endWire.changeType((int) Wire.WireType.TRight);
+				return (int) Wire.WireType.HalfHorLeft;
 			}
 		}
-		return 0;
+		return (int) Wire.WireType.HalfVerBottom;
 	}
 	
 	public void removeWireFromObject(Vector2 pos) {
