@@ -30,7 +30,7 @@ public partial class InputControl : MonoBehaviour
 
 
     //The prev and current squares for wire dragging
-    private Transform curretSquare, prevSqaure;
+    private Transform currentSquare, prevSquare;
 
     private WireManager wireManager;
     private GameObjectManager objectManager;
@@ -303,8 +303,8 @@ public partial class InputControl : MonoBehaviour
 
             _countDownWorking = false;
             
-            curretSquare = null;
-            prevSqaure = null;
+            currentSquare = null;
+            prevSquare = null;
             placeFirst = true;
             wireManager.clearVirused();
 
@@ -318,7 +318,7 @@ public partial class InputControl : MonoBehaviour
                     {
                         DraggableGUIElement draggableGuiElement = _curHoldingItem.GetComponent<DraggableGUIElement>();
                         draggableGuiElement.DragEnded();
-                        bool placeSucces = false;
+                        bool placeSuccess = false;
                         Transform tileTransform = getCurrentTileSelected();
                         TileControl tileControl;
                         Wire wire = null;
@@ -372,7 +372,7 @@ public partial class InputControl : MonoBehaviour
                                                       objAtTile.givesSheep(), objAtTile.givesVirus());
                                     (objAtTile as Hub).setWire(wire);
                                 }
-                                placeSucces = true;
+                                placeSuccess = true;
                                 //Play Gadget sound
                                 Singleton<AudioManager>.Instance.Play(placeTool);
                             }
@@ -393,7 +393,7 @@ public partial class InputControl : MonoBehaviour
                                                           objAtTile.givesSheep(), objAtTile.givesVirus());
                                         (objAtTile as Hub).setWire(wire);
                                     }
-                                    placeSucces = true;
+                                    placeSuccess = true;
                                     //Play Gadget sound
                                     Singleton<AudioManager>.Instance.Play(placeTool);
                                 }
@@ -418,7 +418,7 @@ public partial class InputControl : MonoBehaviour
                                     wire.setCanConnect(false);
                                     (objAtTile as Wifi).setWire(wire);
                                 }
-                                placeSucces = true;
+                                placeSuccess = true;
                                 //Play Gadget sound
                                 Singleton<AudioManager>.Instance.Play(placeTool);
                             }
@@ -436,7 +436,7 @@ public partial class InputControl : MonoBehaviour
                                                       objAtTile.givesSheep(), objAtTile.givesVirus());
                                     (objAtTile as Wifi).setWire(wire);
                                 }
-                                placeSucces = true;
+                                placeSuccess = true;
                                 //Play Gadget sound
                                 Singleton<AudioManager>.Instance.Play(placeTool);
                             }
@@ -458,7 +458,7 @@ public partial class InputControl : MonoBehaviour
                                                       objAtTile.givesSheep(), objAtTile.givesVirus());
                                     (objAtTile as Hub).setWire(wire);
                                 }
-                                placeSucces = true;
+                                placeSuccess = true;
                                 //Play Gadget sound
                                 Singleton<AudioManager>.Instance.Play(placeTool);
                             }
@@ -479,7 +479,7 @@ public partial class InputControl : MonoBehaviour
                                                           objAtTile.givesSheep(), objAtTile.givesVirus());
                                         (objAtTile as Hub).setWire(wire);
                                     }
-                                    placeSucces = true;
+                                    placeSuccess = true;
                                     //Play Gadget sound
                                     Singleton<AudioManager>.Instance.Play(placeTool);
                                 }
@@ -488,11 +488,11 @@ public partial class InputControl : MonoBehaviour
 
                         // A successful drop snaps the new item to its neighbours. A failed one
                         // goes back to wire mode, and ManagePlacement returns the count.
-                        if (placeSucces && itemSelected != ITEM_SELECTED.WIRE)
+                        if (placeSuccess && itemSelected != ITEM_SELECTED.WIRE)
                         {
                             getSnapOnPlace(tileControl.x, tileControl.y);
                         }
-                        else if (!placeSucces)
+                        else if (!placeSuccess)
                         {
                             //Something went wrong, so reset values
                             itemSelected = ITEM_SELECTED.WIRE;
@@ -500,7 +500,7 @@ public partial class InputControl : MonoBehaviour
                         }
 
                         objectManager.checkForObjectConnections(true);
-                        ManagePlacement(placeSucces, draggableGuiElement);
+                        ManagePlacement(placeSuccess, draggableGuiElement);
                         break;
                     }
             }
@@ -554,11 +554,11 @@ public partial class InputControl : MonoBehaviour
     /// <summary>
     /// Adjusts UI on succes
     /// </summary>
-    /// <param name="placeSucces"></param>
+    /// <param name="placeSuccess"></param>
     /// <param name="draggableGuiElement"></param>
-    void ManagePlacement(bool placeSucces, DraggableGUIElement draggableGuiElement)
+    void ManagePlacement(bool placeSuccess, DraggableGUIElement draggableGuiElement)
     {
-        if (placeSucces)
+        if (placeSuccess)
         {
             //Reset to wires
             itemSelected = ITEM_SELECTED.WIRE;
@@ -695,33 +695,33 @@ public partial class InputControl : MonoBehaviour
     /// moves onto a new tile it routes a path back to the previous tile and lays wire along it.
     /// forceSquares lets removeWire replay a step from a chosen previous tile.
     /// </summary>
-    void getWireInput(bool forceSquares = false, Transform pSqaure = null)
+    void getWireInput(bool forceSquares = false, Transform pSquare = null)
     {
-        curretSquare = getCurrentTileSelected();
+        currentSquare = getCurrentTileSelected();
         if (forceSquares)
         {
-            prevSqaure = pSqaure;
+            prevSquare = pSquare;
         }
         else
         {
             infLoopFix = false;
         }
-        if (curretSquare)
+        if (currentSquare)
         {
             inputIndicator.SetActive(true);
-            inputIndicator.transform.position = new Vector3(curretSquare.position.x,
-                                                            curretSquare.position.y, inputIndDepth);
+            inputIndicator.transform.position = new Vector3(currentSquare.position.x,
+                                                            currentSquare.position.y, inputIndDepth);
         }
 
         // Only runs when the pointer moves to a different tile, and only while wire placement is
         // still allowed during this press.
-        if (curretSquare != prevSqaure && curretSquare != null && _canPlaceWire)
+        if (currentSquare != prevSquare && currentSquare != null && _canPlaceWire)
         {
-            if (prevSqaure != null)
+            if (prevSquare != null)
             {
                 MapNode[] path = null;
-                tile0 = prevSqaure.GetComponent<TileControl>();
-                tile1 = curretSquare.GetComponent<TileControl>();
+                tile0 = prevSquare.GetComponent<TileControl>();
+                tile1 = currentSquare.GetComponent<TileControl>();
                 if (tile0 == null || tile1 == null) return;
 
                 SnappableObject objAtTile0 = objectManager.getObjectAt(new Vector2(tile0.x, tile0.y));
@@ -828,7 +828,7 @@ public partial class InputControl : MonoBehaviour
                 // Any step after the first skips the start snap.
                 placeFirst = false;
             }
-            prevSqaure = curretSquare;
+            prevSquare = currentSquare;
         }
     }
 
@@ -1444,7 +1444,7 @@ public partial class InputControl : MonoBehaviour
             {
                 // The two wires are neighbours but not joined, so the previous square is kept as
                 // the last good tile to fall back to.
-                prevValidTile = prevSqaure;
+                prevValidTile = prevSquare;
             }
         }
 

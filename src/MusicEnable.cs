@@ -6,7 +6,7 @@ public class MusicEnable : MonoBehaviour {
 	void Start () {
 		if(PlayerPrefs.HasKey("Music")) {
 			// Stored as 0 for on and 1 for off, so a missing key means on.
-			musicEnabled = (PlayerPrefs.GetInt("Music") == 0)?true:false;
+			musicEnabled = PlayerPrefs.GetInt("Music") == 0;
 		}
 		else {
 			PlayerPrefs.SetInt("Music",0);

@@ -36,7 +36,7 @@ public class Sheep : MonoBehaviour, SnappableObject {
 	public AudioClip connectSound;
 	public AudioClip disconnectSound;
 
-	private AudioSource wireDragSoung;
+	private AudioSource wireDragSound;
 
 	public Wire wire;
 	private Wifi wifi;
@@ -122,8 +122,8 @@ public class Sheep : MonoBehaviour, SnappableObject {
 	/// pending.
 	/// </summary>
 	public void setWire(Wire w){
-		if (wireDragSoung && w != null) {
-			wireDragSoung.Stop ();
+		if (wireDragSound && w != null) {
+			wireDragSound.Stop ();
 
 		}
 		if (!soundCR) {
@@ -177,7 +177,7 @@ public class Sheep : MonoBehaviour, SnappableObject {
 	}
 
 	public void setWireDragSound(AudioSource wds){
-		wireDragSoung = wds;
+		wireDragSound = wds;
 	}
 
 	public bool givesSheep()
@@ -205,7 +205,7 @@ public class Sheep : MonoBehaviour, SnappableObject {
 	/// </summary>
 	IEnumerator playPlugOutSound(){
 
-		bool prevWire = wire!=null?true:false;
+		bool prevWire = wire!=null;
 		soundCR = true;
 		yield return new WaitForEndOfFrame();
 		yield return new WaitForEndOfFrame();
@@ -215,14 +215,14 @@ public class Sheep : MonoBehaviour, SnappableObject {
 			soundCR = false;
 			yield break;
 		}
-		bool currentCon = wire!=null?true:false;
+		bool currentCon = wire!=null;
 
 		if(!currentCon && prevWire ){
 			Singleton<AudioManager>.Instance.Play(disconnectSound, Vector3.zero,1,1,true);
 		}else if(currentCon && !prevWire)
 		{
-			if(wireDragSoung)
-				wireDragSoung.Stop();
+			if(wireDragSound)
+				wireDragSound.Stop();
 			Singleton<AudioManager>.Instance.Play(connectSound, Vector3.zero, 1, 1,true);
 		}
 		soundCR = false;

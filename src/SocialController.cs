@@ -50,12 +50,12 @@ public class SocialController : MonoBehaviour
 			} 
 		}
 
-		using(AndroidJavaClass jclassCity = new AndroidJavaClass("com.zendero.socialmediacheck.Social")){
+		using(AndroidJavaClass jclassSocial = new AndroidJavaClass("com.zendero.socialmediacheck.Social")){
 
-			if (jclassCity != null){
+			if (jclassSocial != null){
 				// Assumes the plugin class exists and returns a non-null instance; otherwise the
 				// Call lines throw.
-				activity = jclassCity.CallStatic<AndroidJavaObject>("instance");
+				activity = jclassSocial.CallStatic<AndroidJavaObject>("instance");
 				activity.Call("setContext", currentActivity); 
 
 				isTwAppInstalled = activity.Call<bool>("isPackageInstalled", "com.twitter.android");

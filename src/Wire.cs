@@ -683,14 +683,14 @@ public class Wire : MonoBehaviour
     /// </summary>
     public int getNumberOfCons()
     {
-        int num = 0;
+        int count = 0;
         for(int i = 0; i < 4; i++)
         {
             if(cons[i] != null)
-                num++;
+                count++;
 
         }
-        return num;
+        return count;
     }
 
     public Wire getCon0()

@@ -221,7 +221,7 @@ public class WireManager : MonoBehaviour
 				
 				// An anti-virus hub at the target cell lets a virused end join, and strips the
 				// virus from the dragged wire before the type table runs.
-				if(objectManager.getObjectAt(position) as Hub != null && ((Hub)objectManager.getObjectAt(position) as Hub).antiVirus){
+				if(objectManager.getObjectAt(position) as Hub != null && (objectManager.getObjectAt(position) as Hub).antiVirus){
 					allowVirusRm = true;
 					if(connection.virused){
 						connection.removeVirus(connection);
@@ -1863,12 +1863,12 @@ public class WireManager : MonoBehaviour
 			}
 			// The four neighbours are captured before any removal, because removeWireAt and clean
 			// change the links this wire reports.
-			Wire[] connetedWires = new Wire[]{wire.getCon0 (), wire.getCon1 (), wire.getCon2 (), wire.getCon3 ()};
+			Wire[] connectedWires = new Wire[]{wire.getCon0 (), wire.getCon1 (), wire.getCon2 (), wire.getCon3 ()};
 			
-			for (int i = 0; i < connetedWires.Length; i++) {
-				if (connetedWires[i] != null){
+			for (int i = 0; i < connectedWires.Length; i++) {
+				if (connectedWires[i] != null){
 					Vector2 pos0 = getWirePosition (wire);
-					Vector2 pos1 = getWirePosition (connetedWires[i]);
+					Vector2 pos1 = getWirePosition (connectedWires[i]);
 					InputControl.DIRECTION dir;
 					// The direction is taken from this wire toward its neighbour's offset: a
 					// positive x difference means the neighbour lies one cell west, and it is
@@ -1887,7 +1887,7 @@ public class WireManager : MonoBehaviour
 					// Argument order puts the neighbour as pos0 and this wire as pos1, so
 					// removeWireAt unlinks this wire from the neighbour and drops each one whose
 					// link count falls to zero.
-					removeWireAt (getWirePosition (connetedWires[i]), pos0, true, dir);
+					removeWireAt (getWirePosition (connectedWires[i]), pos0, true, dir);
 					
 				}
 			}
@@ -1905,9 +1905,9 @@ public class WireManager : MonoBehaviour
 			
 			// Recursion runs only after this wire is gone from the map, so a neighbour's own sweep
 			// cannot loop back through it.
-			for (int i = 0; i < connetedWires.Length; i++) {
-				if (connetedWires[i] != null){
-					removeAllConnectedWires (connetedWires[i], false);
+			for (int i = 0; i < connectedWires.Length; i++) {
+				if (connectedWires[i] != null){
+					removeAllConnectedWires (connectedWires[i], false);
 				}
 			}
 		}
